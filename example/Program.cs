@@ -14,8 +14,9 @@ string line;
 
 while ( !Application.quitRequested && ( line = Console.ReadLine() ) != null )
 {
-	Console.WriteLine( "> " + line.Trim() );
-	string refused = scene.Frame( line.Trim() );
+	string input = line.Trim();
+	Console.WriteLine( "> " + input );
+	string refused = scene.Frame( input );
 
 	if ( refused != null )
 		Console.WriteLine( refused );

@@ -45,7 +45,7 @@ namespace UnityEngine
 		// The engine calls a behaviour's messages (Update and the like) by name, private ones included.
 		public void SendMessage( string methodName )
 		{
-			foreach ( Component component in components.ToArray() )
+			foreach ( Component component in components )
 				component.GetType().GetMethod( methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null )?.Invoke( component, null );
 		}
 	}
