@@ -150,10 +150,12 @@ public class HormonesMenu : MonoBehaviour
 		name.text = data.name;
 		desc.text = data.desc;
 
-		// The buy button is only ever turned on here. It is turned off in ToggleMenu and
-		// ShellStart, so picking an owned option after a valid one leaves it enabled.
+		// The buy button is turned on only for a complete, unowned selection and off for any
+		// other, so picking an owned option after a valid one disables it again.
 		if ( side != -1 && level != -1 && option != -1 && !data.owned )
 			hormones.interactable = true;
+		else
+			hormones.interactable = false;
     }
 
 	/// <summary>
@@ -1296,12 +1298,12 @@ public class HormonesMenu : MonoBehaviour
 			// RenderDisplay reloads hormoneVal from GameKeys, which was just written, so the meter
 			// shows the new balance.
 			RenderDisplay();
-			// RenderTooltip runs while data.owned is still false, so the buy button can turn
-			// interactable again. It is set to owned only on the next line.
-			RenderTooltip();
-
 			data.owned = true;
 			data.ApplyChanges();
+
+			// RenderTooltip runs after data.owned is set, so the buy button turns off for the
+			// option just bought.
+			RenderTooltip();
 		}
 	}
 

@@ -88,8 +88,6 @@ public class HormonesMenuTests
 		Assert.True( menu.hormones.interactable );
 
 		menu.btn1NBin[0].GetComponent<BtnData>().owned = true;
-		scene.Frame( "esc" );
-		scene.Frame( "esc" );
 		scene.Frame( "211" );
 		Assert.False( menu.hormones.interactable );
 	}
@@ -103,6 +101,7 @@ public class HormonesMenuTests
 		scene.Frame( "112" );
 		Assert.Null( scene.Frame( "buy" ) );
 
+		Assert.False( menu.hormones.interactable );
 		Assert.Equal( 2, menu.sel1Bin );
 		Assert.Equal( 1, menu.lvlBin );
 		Assert.Equal( 1, DlgManager.GameKeys.Valuei( "LVLBIN", "value" ) );
